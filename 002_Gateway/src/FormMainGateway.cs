@@ -13,8 +13,6 @@ using NetTools.Cryptography;
 using DialogCommon;
 
 using ScriptLibRun;
-using ScriptLibEdit;
-using AutoLibLocal;
 
 namespace Gateway
 {
