@@ -3,6 +3,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Text;
 using Microsoft.CSharp;
 
@@ -118,11 +119,12 @@ namespace ScriptLibRun
         }
 
         /// <summary>
-        /// Runs the script's method of that name.
+        /// Runs the script's method of that name; a script's methods are private unless it says
+        /// otherwise.
         /// </summary>
         public object Call(string name, params object[] args)
         {
-            return myScript.GetType().GetMethod(name).Invoke(myScript, args);
+            return myScript.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(myScript, args);
         }
     }
 }
