@@ -115,7 +115,7 @@ namespace Galvefen.Scada
         /// </summary>
         public static bool DigitalOutputToPlcScan(object sender, short port, short station, uint address, string extra1, ushort extra2, sbyte value)
         {
-            if (!Check(port, address, 1) || extra2 > 15) return false;
+            if (!Check(port, address, 1)) return false;
             if (value != 0) arrayMemory[port][address] |= (ushort)(1 << extra2);
             else arrayMemory[port][address] &= (ushort)~(1 << extra2);
             return true;
@@ -133,8 +133,8 @@ namespace Galvefen.Scada
         /// </summary>
         public static bool BlockOutputToPlcScan(object sender, short port, short station, uint address, string extra1, ushort extra2, object value, int arraySize)
         {
-            Array array = value as Array;
-            if (array == null || array.Length < arraySize || !Check(port, address, arraySize)) return false;
+            Array array = (Array)value;
+            if (!Check(port, address, arraySize)) return false;
             for (int i = 0; i < arraySize; i++) arrayMemory[port][address + i] = Convert.ToUInt16(array.GetValue(i));
             return true;
         }

@@ -66,8 +66,9 @@ namespace ScriptLibRun
         {
             StringBuilder sb = new StringBuilder("using System;\nusing System.Text;\n");
             List<Func<object[], object>[]> arrayCall = new List<Func<object[], object>[]>();
-            foreach (ScriptLibClass slc in sln.arrayMember)
+            for (int k = 0; k < sln.arrayMember.Count; k++)
             {
+                ScriptLibClass slc = sln.arrayMember[k];
                 Func<object[], object>[] calls = new Func<object[], object>[slc.arrayMethod.Count];
                 sb.AppendFormat("public static class {0} {{\npublic static Func<object[], object>[] m;\n", slc.sNameClass);
                 for (int i = 0; i < calls.Length; i++)
@@ -104,8 +105,9 @@ namespace ScriptLibRun
             cp.GenerateInMemory = true;
             cp.ReferencedAssemblies.Add("System.dll");
             CompilerResults cr = new CSharpCodeProvider().CompileAssemblyFromSource(cp, sb.ToString());
-            foreach (CompilerError ce in cr.Errors)
+            for (int i = 0; i < cr.Errors.Count; i++)
             {
+                CompilerError ce = cr.Errors[i];
                 if (ce.IsWarning) continue;
                 sError = string.Format("Script line {0}: {1}", ce.Line, ce.ErrorText);
                 return;
