@@ -251,6 +251,11 @@ public class GatewayTests
             Assert.Equal("42\r\n", Text(15022, "READ 1 5\r\n"));
             Assert.Equal("NG\r\n", Text(15022, "READ 99 5\r\n"));
             Assert.Equal("ERROR\r\n", Text(15022, "HELLO\r\n"));
+
+            // Text longer than 65536 bytes in UTF-8 converts whole.
+            object[] args = { null, null, new object[] { new string('\u00e9', 40000) } };
+            Assert.True((bool)typeof(GatewayItem).Assembly.GetType("Gateway.PrepareLibraryConvertString").GetMethod("StringToUtf8Bytes", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, args));
+            Assert.Equal(80000, ((byte[])args[1]).Length);
         }
         finally
         {

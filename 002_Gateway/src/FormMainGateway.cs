@@ -136,6 +136,7 @@ namespace Gateway
                     arrayItems.Add(gi);
                 }
             }
+            ctr.Close();
 
             if (arrayItems.Count == 0) MakeDefaultLists();
         }

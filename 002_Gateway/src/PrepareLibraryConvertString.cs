@@ -37,13 +37,11 @@ namespace Gateway
             Encoder encode = Encoding.UTF8.GetEncoder();
             char[] chars = strData.ToCharArray();
 
-            //[max size:65536]
-            byte[] temp_bytes = new byte[65536];
-            // The output buffer is fixed at 65536 bytes, so text whose UTF-8 form is longer makes
-            // GetBytes throw. With flush true, a trailing lone surrogate is written as a
-            // replacement character.
+            // The output buffer is sized to the text's UTF-8 form. With flush true, a trailing
+            // lone surrogate is written as a replacement character.
+            byte[] temp_bytes = new byte[encode.GetByteCount(chars, 0, chars.Length, true)];
             int byte_count = encode.GetBytes(chars, 0, chars.Length, temp_bytes, 0, true);
-            // Copy only the bytes written, e.g. "aé" gives 3 bytes, not 65536.
+            // Copy only the bytes written, e.g. "aé" gives 3 bytes.
             byte[] bytes = new byte[byte_count];
             for (int i = 0; i < byte_count; i++)
             {
