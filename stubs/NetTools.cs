@@ -79,14 +79,6 @@ namespace NetTools
             if (nPos >= arrayLine.Length - 1) return null;
             return arrayLine[nPos++];
         }
-
-        /// <summary>
-        /// Drops the lines read; ReadLine gives null after it.
-        /// </summary>
-        public void Close()
-        {
-            arrayLine = new string[0];
-        }
     }
 }
 

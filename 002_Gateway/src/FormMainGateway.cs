@@ -136,7 +136,6 @@ namespace Gateway
                     arrayItems.Add(gi);
                 }
             }
-            ctr.Close();
 
             if (arrayItems.Count == 0) MakeDefaultLists();
         }
