@@ -14,15 +14,12 @@ namespace System.Windows.Forms
             int nHeightStr = (int)sizeStr.Height + 1;
             int nWidthStr = (int)sizeStr.Width;
 
-            Pen pen = new Pen(System.Drawing.Color.DarkGray);
-
             Galvefen.DrawClass.PushRectangle2(g, 0, nHeightStr/2, this.ClientRectangle.Width-1, this.ClientRectangle.Height-1);
             // Must follow the border so this opaque patch hides its line behind the caption;
             // rebuilding from R, G, B drops any alpha.
             using (SolidBrush brush = new SolidBrush(Color.FromArgb(BackColor.R, BackColor.G, BackColor.B)))
                 e.Graphics.FillRectangle(brush, 8, 0, nWidthStr, nHeightStr);
             e.Graphics.DrawString(Text, Font, Galvefen.Drawing.Brushes.Black, 8, 0);
-            pen.Dispose();
         }
     }
 }
