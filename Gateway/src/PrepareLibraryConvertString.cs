@@ -39,14 +39,8 @@ namespace Gateway
 
             // The output buffer is sized to the text's UTF-8 form. With flush true, a trailing
             // lone surrogate is written as a replacement character.
-            byte[] temp_bytes = new byte[encode.GetByteCount(chars, 0, chars.Length, true)];
-            int byte_count = encode.GetBytes(chars, 0, chars.Length, temp_bytes, 0, true);
-            // Copy only the bytes written, e.g. "aé" gives 3 bytes.
-            byte[] bytes = new byte[byte_count];
-            for (int i = 0; i < byte_count; i++)
-            {
-                bytes[i] = temp_bytes[i];
-            }
+            byte[] bytes = new byte[encode.GetByteCount(chars, 0, chars.Length, true)];
+            encode.GetBytes(chars, 0, chars.Length, bytes, 0, true);
 
             retn = bytes;
 
